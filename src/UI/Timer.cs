@@ -34,11 +34,12 @@ namespace CarEngine.UI
             }
 
             TimeToSpend -= Time.deltaTime;
-            // Shows the lose panel and hides itself, which is assumed to stop further Updates and
-            // keep the panel from reopening every frame.
+            // Shows the lose panel once: Hide only hides the first child, so clearing inited is what
+            // stops further countdown Updates from reopening the panel every frame.
             if (TimeToSpend <= 0)
             {
                 GameUIController.GetPanel<LosePanel>().Show();
+                inited = false;
                 Hide();
             }
         }
