@@ -7,7 +7,8 @@ using UnityEngine;
 namespace CarEngine.Data
 {
     /// <summary>
-    /// Car asset; upgrade levels are stored in PlayerPrefs under the asset's name as JSON.
+    /// Car asset; upgrade levels are stored in PlayerPrefs under the asset's name as JSON, and
+    /// Open beside them under Open_ followed by that name.
     /// </summary>
     [CreateAssetMenu(fileName = "Car", menuName = "Car Engine/Car", order = 0)]
     public class Car : ScriptableObject
@@ -107,6 +108,7 @@ namespace CarEngine.Data
             var str = PlayerPrefs.GetString(name, Default);
 
             var node = SimpleJSON.JSON.Parse(str);
+            Open = PlayerPrefs.GetInt($"Open_{name}", Open ? 1 : 0) == 1;
 
             foreach (var element in node)
             {
@@ -140,6 +142,7 @@ namespace CarEngine.Data
                     var str = node.ToString();
 
                     PlayerPrefs.SetString(name, str);
+                    PlayerPrefs.SetInt($"Open_{name}", Open ? 1 : 0);
                     PlayerPrefs.Save();
                 }
         }
