@@ -121,7 +121,7 @@ namespace Play
                     var name = buttons.Count(b => b.name == g.name) > 1 ? g.transform.parent.name + "/" + g.name : g.name;
                     line = $"[{name}]" + (label ? $" \"{label.text}\"" : "") + (g.GetComponent<Button>().interactable ? "" : " (disabled)");
                 }
-                else if (text && text.enabled && !g.transform.parent.gameObject.GetComponent<Button>())
+                else if (text && text.enabled && !(g.transform.parent && g.transform.parent.GetComponent<Button>()))
                     line = $"\"{text.text}\"";
                 else if (slider)
                     line = $"{g.name} {slider.value:0.##} ({slider.minValue:0.##}..{slider.maxValue:0.##})";
