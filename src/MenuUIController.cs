@@ -26,8 +26,9 @@ namespace CarEngine {
         public void ChangePanel<T>() where T : Panel
         {
             foreach (var panel in Panels)
-            {
                 panel.Hide();
+            foreach (var panel in Panels)
+            {
                 if (panel is T)
                     panel.Show();
             }

@@ -19,11 +19,11 @@ namespace CarEngine
             }
         }
 
-        void Start()
+        void OnEnable()
         {
             DataController.OnCoinsChanged += SetTextGold;
             // Reassigning the same total is meant to raise OnCoinsChanged, so the label shows the
-            // current coins at start.
+            // current coins each time it is enabled.
             DataController.instance.Coins = DataController.instance.Coins;
         }
 
@@ -34,8 +34,7 @@ namespace CarEngine
 
         void OnDisable()
         {
-            // Unsubscribes on disable, but only Start subscribes, so a re-enabled label stops
-            // refreshing.
+            // Unsubscribes on disable; OnEnable subscribes again when the label comes back.
             DataController.OnCoinsChanged -= SetTextGold;
         }
     }

@@ -78,9 +78,9 @@ namespace CarEngine
         void MissionComplete()
         {
             // Reward is added before LastLevel and before the win panel shows, so the panel sees
-            // updated coins.
+            // updated coins. Replaying an earlier level opens nothing new.
             data.Coins += current_task.reward;
-            data.LastLevel++;
+            data.LastLevel = Math.Max(data.LastLevel, CurrentMision + 1);
             OnMissionComplete.Invoke();
         }
     }

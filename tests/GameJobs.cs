@@ -41,11 +41,11 @@ namespace Tests
             Assert.Contains("*mission 2:", s.After(8));
             Assert.Contains("finish at (60.00, 0.00, 100.00)", s.After(8));
             Assert.Contains("\"Reach the bridge before time runs out\"", s.After(8));
-            Assert.Equal("1:0", Countdown(s.After(8)));
+            Assert.Equal("1:00", Countdown(s.After(8)));
             Assert.Contains("Coins:\n  \"400\"", s.After(9));
             Assert.StartsWith("Menu", s.After(11));
-            Assert.Contains("[Level 4] \"4\"", s.Last);
-            Assert.Contains("[Level 5] (disabled)", s.Last);
+            Assert.Contains("[Level 3] \"3\"", s.Last);
+            Assert.Contains("[Level 4] (disabled)", s.Last);
         }
 
         [Fact]

@@ -30,9 +30,9 @@ namespace Tests
             Assert.Contains(" mission 1: Mission_2 from Gas station to Bridge", s.After(4));
             Assert.Contains("mission 2: Mission_1 from Garage to Gas station", s.After(4));
             Assert.Contains(" mission 3: Mission_3", s.After(4));
-            Assert.Matches("mission 1: Mission 1 from (Gas station to Bridge|Bridge to Gas station), time (0|240),", s.After(5));
-            Assert.Matches("mission 2: Mission 2 from (Garage to Gas station|Gas station to Garage), time (0|240),", s.After(5));
-            Assert.Matches("mission 3: Mission 3 from (Garage to Bridge|Bridge to Garage), time (0|240),", s.After(5));
+            Assert.Matches("mission 1: Mission 1 from (Gas station to Bridge|Bridge to Gas station), time (0|180|240|300),", s.After(5));
+            Assert.Matches("mission 2: Mission 2 from (Garage to Gas station|Gas station to Garage), time (0|180|240|300),", s.After(5));
+            Assert.DoesNotContain("mission 3:", s.After(5));
             var all = string.Concat(s.Screens);
             Assert.Contains("made Pivot at (-4.50, 3.25, 0.00)", all);
             Assert.Contains("made Down Pivot at (-4.50, 0.00, 0.00)", all);

@@ -7,14 +7,14 @@ namespace CarEngine.Auxiliary {
     public class GenerateTasks : MonoBehaviour {
         [SerializeField] int CountTask;
         [SerializeField] Transform Points;
-        [SerializeField] int MaxTimeToPointInMinutes = 3;
-        [SerializeField] int MinTimeToPointInMinutes = 5;
+        [SerializeField] int MaxTimeToPointInMinutes = 5;
+        [SerializeField] int MinTimeToPointInMinutes = 3;
 
         TaskController _taskController;
         TaskController taskController {
             get {
                 _taskController = null;
-                if (_taskController)
+                if (_taskController == null)
                     _taskController = Controllers.GetController<TaskController>();
                 if (_taskController == null)
                     _taskController = GetComponent<TaskController>();
@@ -35,7 +35,7 @@ namespace CarEngine.Auxiliary {
             float[] keys = distance_beetween_points.Keys.ToArray();
             Array.Sort(keys);
 
-            for (int i = 0; i < keys.Length; i++) {
+            for (int i = 0; i < keys.Length && i < CountTask; i++) {
                 Task task = new Task();
                 task.description = $"Mission {i + 1}";
                 // Each entry holds exactly two points, so once the start is removed the end is the

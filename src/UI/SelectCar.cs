@@ -125,6 +125,7 @@ namespace CarEngine.UI
         {
             base.Show();
             parameters.ForEach((pr) => pr.Updatevalues());
+            ChangeButton();
         }
     }
 }

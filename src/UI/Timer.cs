@@ -29,8 +29,8 @@ namespace CarEngine.UI
             if (TimeToSpend > 0)
             {
                 var time = TimeSpan.FromSeconds(TimeToSpend);
-                // Seconds are not zero-padded, so 65 s shows as "1:5".
-                timeText.text = string.Format("{0}:{1}", time.Minutes, time.Seconds);
+                // Seconds are zero-padded, so 65 s shows as "1:05".
+                timeText.text = string.Format("{0}:{1:00}", time.Minutes, time.Seconds);
             }
 
             TimeToSpend -= Time.deltaTime;
