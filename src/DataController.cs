@@ -13,7 +13,7 @@ namespace CarEngine {
         public static DataController instance {
             get {
                 if (_instance == null) {
-                    _instance = Resources.Load<DataController>("Data/DataController") as DataController;
+                    _instance = Resources.Load<DataController>("Data/DataController");
                 }
                 return _instance;
             }
@@ -75,7 +75,7 @@ namespace CarEngine {
         }
         public bool CurrentCarUnlockedByVideo {
             get {
-                return PlayerPrefs.GetInt($"UnlockedByVideo_{car}", 0) == 1 ? true : false;
+                return PlayerPrefs.GetInt($"UnlockedByVideo_{car}", 0) == 1;
             }
             set {
                 PlayerPrefs.SetInt($"UnlockedByVideo_{car}", value ? 1 : 0);

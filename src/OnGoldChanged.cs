@@ -29,7 +29,7 @@ namespace CarEngine
 
         void SetTextGold(int coins)
         {
-            text.text = coins.ToString(); ;
+            text.text = coins.ToString();
         }
 
         void OnDisable()
