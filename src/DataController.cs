@@ -35,16 +35,16 @@ namespace CarEngine {
             get
             {
                 GameObject res = null;
-                var temp = carsCollection.cars;
-                if (temp.Count > 0)
+                var cars = carsCollection.cars;
+                if (cars.Count > 0)
                 {
-                    if (temp.Count > IndexOfSelectedCar)
+                    if (cars.Count > IndexOfSelectedCar)
                     {
-                        res = temp[IndexOfSelectedCar].gameObject;
+                        res = cars[IndexOfSelectedCar].gameObject;
                     }
                     else
                     {
-                        res = temp[0].gameObject;
+                        res = cars[0].gameObject;
                     }
                 }
                 return res;

@@ -40,10 +40,10 @@ namespace CarEngine.Auxiliary {
                 task.description = $"Mission {i + 1}";
                 // Each entry holds exactly two points, so once the start is removed the end is the
                 // other one; which is start is random.
-                List<Transform> temp = distance_beetween_points[keys[i]].ToList();
-                task.StartPoint = Tools.RandomIn(temp);
-                temp.Remove(task.StartPoint);
-                task.EndPoint = Tools.RandomIn(temp);
+                List<Transform> pair = distance_beetween_points[keys[i]].ToList();
+                task.StartPoint = Tools.RandomIn(pair);
+                pair.Remove(task.StartPoint);
+                task.EndPoint = Tools.RandomIn(pair);
 
                 task.time = GetRandomTimeForTask();
 

@@ -36,10 +36,10 @@ namespace CarEngine.UI
             Progress.value = data.CountWathchedVideoInCurrentCar;
 
             // Uses >= so a count already past the limit still shows Unlock.
-            var k = data.CountWathchedVideoInCurrentCar >= CountWathAds;
+            var limitReached = data.CountWathchedVideoInCurrentCar >= CountWathAds;
 
-            ShowAdsButton.gameObject.SetActive(k == false);
-            UnlockButton.gameObject.SetActive(k == true);
+            ShowAdsButton.gameObject.SetActive(limitReached == false);
+            UnlockButton.gameObject.SetActive(limitReached == true);
             // InitData runs on every Show, so old listeners are cleared to avoid stacking a new
             // one each time.
             ShowAdsButton.onClick.RemoveAllListeners();

@@ -81,10 +81,10 @@ namespace CarEngine.UI {
             // One copy of each car is placed under CarsParent with the engine off and brakes fully
             // applied, so menu cars stay still.
             foreach (var carmodel in data.carsCollection.cars) {
-                var temp =  Instantiate(carmodel, CarsParent.position, CarsParent.rotation, CarsParent);
-                temp.rcc.KillEngine();
-                temp.rcc.brakeInput = 1;
-                Cars.Add(temp);
+                var car =  Instantiate(carmodel, CarsParent.position, CarsParent.rotation, CarsParent);
+                car.rcc.KillEngine();
+                car.rcc.brakeInput = 1;
+                Cars.Add(car);
             }
             // Each car is activated once and then hidden; only the selected car is shown
             // afterwards.
