@@ -12,9 +12,9 @@ namespace CarEngine.UI
     {
 
         /// <summary>
-        /// SelectCar shows this limit as the literal "/5"; change both together.
+        /// SelectCar shows this limit beside the watched count.
         /// </summary>
-        const int CountWathAds = 5;
+        public const int CountWathAds = 5;
 
         [SerializeField] Slider Progress;
         [SerializeField] Button ShowAdsButton;

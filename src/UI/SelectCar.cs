@@ -118,7 +118,7 @@ namespace CarEngine.UI
 
         public void UpdateWathedAds()
         {
-            WatchedAdsCounterText.text = $"{data.CountWathchedVideoInCurrentCar}/5";
+            WatchedAdsCounterText.text = $"{data.CountWathchedVideoInCurrentCar}/{AdsCounterPopup.CountWathAds}";
         }
 
         public override void Show()
