@@ -36,7 +36,7 @@ namespace CarEngine {
             };
         }
 
-        public void SetCarFromCamera(Transform PlayerTransform) {
+        public void SetCarForCamera(Transform PlayerTransform) {
             rcc_camera._playerCar = PlayerTransform;
         }
 

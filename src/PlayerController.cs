@@ -41,7 +41,7 @@ namespace CarEngine
             var targetCar = GameObject.Instantiate(data.SelectedCar, task.StartTaskPoint.position,  task.StartTaskPoint.rotation);
             rcc = targetCar.GetComponent<RCC_CarControllerV3>();
             rcc.StartEngine();
-            uiController.SetCarFromCamera(targetCar.transform);
+            uiController.SetCarForCamera(targetCar.transform);
         }
     }
 }
