@@ -38,8 +38,8 @@ namespace CarEngine.UI
             // Uses >= so a count already past the limit still shows Unlock.
             var limitReached = data.CountWathchedVideoInCurrentCar >= CountWathAds;
 
-            ShowAdsButton.gameObject.SetActive(limitReached == false);
-            UnlockButton.gameObject.SetActive(limitReached == true);
+            ShowAdsButton.gameObject.SetActive(!limitReached);
+            UnlockButton.gameObject.SetActive(limitReached);
             // InitData runs on every Show, so old listeners are cleared to avoid stacking a new
             // one each time.
             ShowAdsButton.onClick.RemoveAllListeners();
